@@ -46,6 +46,7 @@ public class TutorialController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        updateScore();
     }
 
     // Updates the current score for the player to see

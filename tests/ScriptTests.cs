@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -10,12 +9,6 @@ using Xunit;
 public class ScriptTests
 {
     private static readonly Color orange = new Color(1f, 0.4f, 0f);
-
-    // Sends a message by name, as Unity does.
-    private static void Send(Component component, string message)
-    {
-        component.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(component, null);
-    }
 
     // A strike zone whose texture is green, with the sample pixels of the given cells blue.
     private static SpriteRecolor StrikeZone(params int[] blueCells)
@@ -94,8 +87,8 @@ public class ScriptTests
         TutorialScript.control = null;
         TutorialScript first = new GameObject("control").AddComponent<TutorialScript>();
         TutorialScript second = new GameObject("control").AddComponent<TutorialScript>();
-        Send(first, "Awake");
-        Send(second, "Awake");
+        TutorialScene.Send(first, "Awake");
+        TutorialScene.Send(second, "Awake");
         Assert.Same(first, TutorialScript.control);
         Assert.True(second.gameObject == null);
         Assert.False(first.gameObject == null);
@@ -115,7 +108,7 @@ public class ScriptTests
 
         StringWriter output = new StringWriter();
         System.Console.SetOut(output);
-        Send(first, "OnGUI");
+        TutorialScene.Send(first, "OnGUI");
         Assert.Equal("Health: 7\nExperience: 12.5\n", output.ToString().Replace("\r", ""));
     }
 }
