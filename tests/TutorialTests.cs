@@ -94,9 +94,9 @@ public class TutorialTests
         Assert.Equal(tutTexts[4], Text("tutText2"));
         Assert.False(Shown("tutPrevButton2"));
 
-        // Released over nothing, a card goes back to the hand and unlocks nothing; a locked card
-        // does not move.
-        Do("tutNextButton2", "tutNextButton2", "button2", "drag card1 none", "drag card2 hitzone1");
+        // Released over nothing or its own hand, a card goes back to the hand and unlocks nothing;
+        // a locked card does not move.
+        Do("tutNextButton2", "tutNextButton2", "button2", "drag card1 none", "drag card1 hand", "drag card2 hitzone1");
         Assert.Same(scene.objects["hand"].transform, scene.tutCards[0].transform.parent);
         Assert.False(Unlocked(1));
         Assert.Same(scene.objects["hand"].transform, scene.tutCards[1].transform.parent);

@@ -40,13 +40,6 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             obj.destroyed = true;
-            if (obj is GameObject gameObject)
-            {
-                foreach (Object component in gameObject.components)
-                {
-                    component.destroyed = true;
-                }
-            }
         }
 
         // No scene is ever unloaded here, so every object already outlives a load.
@@ -73,7 +66,7 @@ namespace UnityEngine
 
     public sealed class GameObject : Object
     {
-        internal readonly List<Component> components = new List<Component>();
+        private readonly List<Component> components = new List<Component>();
 
         public GameObject(string name)
         {
