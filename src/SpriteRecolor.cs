@@ -293,27 +293,42 @@ public class SpriteRecolor : MonoBehaviour
         // Reads the current sprite's texture each time, so a later call starts from whatever an
         // earlier call produced.
         copiedTexture = gameObject.GetComponent<Image>().sprite.texture; // necessary to handle tiled strikezone after color change
+        Texture2D made = texture;
         Texture2D tex = CopyTexture2D(color);
 
         Image image = this.GetComponent<Image>();
+        Sprite old = image.sprite;
         string name = image.sprite.name;
         // The new sprite keeps the old rect and uses a top-left pivot.
         image.sprite = Sprite.Create(tex, image.sprite.rect, new Vector2(0, 1));
         image.sprite.name = name; // reassigns name of sprite after Create() overwrites it
 
         image.material.mainTexture = tex;
+        // The sprite and texture an earlier call made are replaced now; the scene's own are kept.
+        if (copiedTexture == made)
+        {
+            Destroy(old);
+            Destroy(made);
+        }
     }
 
     public void UpdateHeatmap(int map)
     {
         copiedTexture = gameObject.GetComponent<Image>().sprite.texture; // necessary to handle tiled strikezone after color change
+        Texture2D made = texture;
         Texture2D tex = DrawHeatmap(map);
 
         Image image = this.GetComponent<Image>();
+        Sprite old = image.sprite;
         string name = image.sprite.name;
         image.sprite = Sprite.Create(tex, image.sprite.rect, new Vector2(0, 1));
         image.sprite.name = name;
 
         image.material.mainTexture = tex;
+        if (copiedTexture == made)
+        {
+            Destroy(old);
+            Destroy(made);
+        }
     }
 }

@@ -37,6 +37,7 @@ public class ScriptTests
     {
         SpriteRecolor recolor = StrikeZone(0, 4);
         Image image = recolor.GetComponent<Image>();
+        Sprite source = image.sprite;
         Rect rect = image.sprite.rect;
         recolor.UpdateTexture(5);
 
@@ -50,6 +51,12 @@ public class ScriptTests
         Assert.Equal("zone", image.sprite.name);
         Assert.Equal(rect, image.sprite.rect);
         Assert.Same(texture, image.material.mainTexture);
+
+        // A later call destroys the sprite and texture that this one made; the scene's own stay.
+        Sprite made = image.sprite;
+        recolor.UpdateTexture(5);
+        Assert.True(made == null && texture == null);
+        Assert.False(source == null || source.texture == null);
 
         recolor = StrikeZone(8);
         recolor.UpdateTexture(9);
@@ -71,6 +78,7 @@ public class ScriptTests
         Assert.Equal(Color.green, texture.GetPixel(5, 5));
 
         recolor.UpdateHeatmap(0);
+        Assert.True(texture == null);
         texture = image.sprite.texture;
         foreach (int y in new[] { 85, 256, 426 })
         {
