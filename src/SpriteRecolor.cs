@@ -54,10 +54,10 @@ public class SpriteRecolor : MonoBehaviour
         //Set the pixels
 
         // useful for checking which location is colored
-        Color middleColor = copiedTexture.GetPixel(100, 100);
+        Color topLeftColor = copiedTexture.GetPixel(100, 100);
         // A cell counts as targeted only if its sample pixel is exactly pure blue; any other
         // colour, including an earlier recolour, leaves the cell copied unchanged.
-        if (middleColor.Equals(Color.blue))
+        if (topLeftColor.Equals(Color.blue))
         {
             // Each paint call covers one cell; only pixels strictly inside the bounds (26..160
             // here) take the colour, so the cell's border stays copied from the source.
